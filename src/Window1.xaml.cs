@@ -24,7 +24,7 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
     /// <summary>
     /// Has no CLR properties for its fields; TypeDescriptor and the grid see Sender, Subject and
     /// Size only through GetProperties below, so new columns must be added there and in
-    /// DummyPropertyDescriptor's switches.
+    /// MessageFieldPropertyDescriptor's switches.
     /// </summary>
     public class CustomMessage : ICustomTypeDescriptor {
         public CustomMessage(string sender, string subject, int size) {
@@ -82,9 +82,9 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
                 this.properties = new PropertyDescriptorCollection(null);
                 // Insertion order here is the order GetProperties reports, which can differ from
                 // the order of the fields.
-                this.properties.Add(new DummyPropertyDescriptor("Subject"));
-                this.properties.Add(new DummyPropertyDescriptor("Sender"));
-                this.properties.Add(new DummyPropertyDescriptor("Size"));
+                this.properties.Add(new MessageFieldPropertyDescriptor("Subject"));
+                this.properties.Add(new MessageFieldPropertyDescriptor("Sender"));
+                this.properties.Add(new MessageFieldPropertyDescriptor("Size"));
             }
             return this.properties;
         }
@@ -106,12 +106,12 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
         private string sender;
         private string subject;
         private int size;
-        class DummyPropertyDescriptor : PropertyDescriptor {
+        class MessageFieldPropertyDescriptor : PropertyDescriptor {
             /// <summary>
             /// The name is kept in its own field because every switch below dispatches on it; a
             /// name not listed there reads as null and is ignored on write.
             /// </summary>
-            public DummyPropertyDescriptor(string name) : base(name, new Attribute[] { new BrowsableAttribute(true) }) { this.name = name; }
+            public MessageFieldPropertyDescriptor(string name) : base(name, new Attribute[] { new BrowsableAttribute(true) }) { this.name = name; }
             private string name;
 
             #region PropertyDescriptor Members
