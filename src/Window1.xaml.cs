@@ -121,7 +121,7 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
 
             public override object GetValue(object component) {
                 // Any component that is not a CustomMessage, including null, reads as null.
-                CustomMessage message = (component as CustomMessage);
+                CustomMessage message = component as CustomMessage;
                 if(message == null)
                     return null;
 
@@ -134,7 +134,7 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
             }
 
             public override void SetValue(object component, object value) {
-                CustomMessage message = (component as CustomMessage);
+                CustomMessage message = component as CustomMessage;
                 if(message == null)
                     return;
 
@@ -155,7 +155,7 @@ namespace Ticket207760_AggregatesWithCustomTypeDescriptor {
             }
 
             public override void ResetValue(object component) {
-                CustomMessage message = (component as CustomMessage);
+                CustomMessage message = component as CustomMessage;
                 if(message == null)
                     return;
 
